@@ -1,0 +1,9 @@
+namespace GiftUtils
+{
+    /// <summary>
+    /// This class declares no members.
+    /// </summary>
+    public class StringUtils
+    {
+    }
+}

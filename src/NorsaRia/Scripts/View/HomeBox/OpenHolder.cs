@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace NorsaRia.Scripts.View.HomeBox
+{
+    /// <summary>
+    /// Marker component: HomeBox only switches this object on and off.
+    /// </summary>
+    public class OpenHolder : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,33 @@
+using Bridge.Data;
+using NorsaRia.Scripts;
+using NorsaRia.Scripts.Bridge;
+using NorsaRia.Scripts.Module.Wallet;
+using GiftCore;
+using GiftUtils;
+using Module.Wallet;
+using UnityEngine;
+using NorsaRia.Scripts.View.Window;
+
+namespace View.Holder
+{
+    /// <summary>
+    /// Wallet card shown as locked, with only its worth and currency.
+    /// </summary>
+    public class InactivedCardHolder : MonoBehaviour
+    {
+        [HideInInspector]
+        public CardItem CardItem;
+        public UILabel worthLabel;
+        public UILabel currencyLabel;
+        [HideInInspector]
+        public string currencyDesc;
+
+        void Start()
+        {
+            // CardItem and currencyDesc must be assigned before Start.
+            worthLabel.text = CardItem.worth;
+            currencyLabel.text = currencyDesc;
+        }
+
+    }
+}
