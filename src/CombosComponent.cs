@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using NotificationCenter;
 using DG.Tweening;
-using DG.Tweening.Plugins;
-using DG.Tweening.Plugins.Options;
 
 public class CombosComponent : MonoBehaviour
 {

@@ -34,18 +34,18 @@ public class GiftScenesTransition : MonoBehaviour
             if (Singleton<GiftUserInfoCache>.Instance.CurrentUser.first_signup_user == 1 && Singleton<GiftConfigCache>.Instance.RemoteConfig.switchers_config.start_spin)
             {
                 Singleton<Gift3LaunchEventHelper>.Instance.LogLaunch("StarterSpinScene");
-                SceneManager.LoadScene(StarterSpinScene);
+                StartCoroutine(LoadSceneAsynly(StarterSpinScene));
             }
             else
             {
                 Singleton<Gift3LaunchEventHelper>.Instance.LogLaunch("GoodUserScene");
-                SceneManager.LoadScene(GoodUserScene);
+                StartCoroutine(LoadSceneAsynly(GoodUserScene));
             }
         }
         else
         {
             Singleton<Gift3LaunchEventHelper>.Instance.LogLaunch("MoneyUserScene");
-            SceneManager.LoadScene(MoneyUserScene);
+            StartCoroutine(LoadSceneAsynly(MoneyUserScene));
         }
     }
 
@@ -56,12 +56,12 @@ public class GiftScenesTransition : MonoBehaviour
         if (special_home)
         {
             Singleton<Gift3LaunchEventHelper>.Instance.LogFinishStarterSpin("GoodUserScene");
-            SceneManager.LoadScene(GoodUserScene);
+            StartCoroutine(LoadSceneAsynly(GoodUserScene));
         }
         else
         {
             Singleton<Gift3LaunchEventHelper>.Instance.LogFinishStarterSpin("MoneyUserScene");
-            SceneManager.LoadScene(MoneyUserScene);
+            StartCoroutine(LoadSceneAsynly(MoneyUserScene));
         }
     }
 
@@ -83,12 +83,12 @@ public class GiftScenesTransition : MonoBehaviour
         if (special_home && currentScene == MoneyUserScene)
         {
             Singleton<Gift3LaunchEventHelper>.Instance.LogAfterRelogin("GoodUserScene");
-            SceneManager.LoadScene(GoodUserScene);
+            StartCoroutine(LoadSceneAsynly(GoodUserScene));
         }
         else if (currentScene == GoodUserScene)
         {
             Singleton<Gift3LaunchEventHelper>.Instance.LogAfterRelogin("MoneyUserScene");
-            SceneManager.LoadScene(MoneyUserScene);
+            StartCoroutine(LoadSceneAsynly(MoneyUserScene));
         }
     }
 

@@ -15,11 +15,13 @@ namespace GiftCore
 			_javaObject = new AndroidJavaObject(bridgeClassName);
 		}
 
+		private static int idCount;
+
 		public static string createUniqueId()
 		{
-			// Local time to the millisecond. Two callbacks registered in the same millisecond get
-			// the same id, and callbacks.Add then throws.
-			return DateTime.Now.ToString("yyyyMMddHHmmssfff");
+			// Local time to the millisecond, and a count, so two callbacks registered in the same
+			// millisecond get different ids.
+			return DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + (++idCount);
 		}
 
 		public void _PlatformCallback(string reqAndRespStr)

@@ -1,9 +1,7 @@
 using DG.Tweening;
-using GiftCore.Monetization;
 using UnityEngine;
 using BaseCore.Singleton;
 using NotificationCenter;
-using GiftCore.Monetization.Gift;
 
 namespace GoPlane
 {

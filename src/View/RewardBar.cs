@@ -1,8 +1,6 @@
 using Bridge.Data;
 using NorsaRia.Scripts;
 using NorsaRia.Scripts.Bridge;
-using NorsaRia.Scripts.InAppPurchase.Scripts.Common;
-using GiftCore.Ads;
 using GiftUtils;
 using LitJson;
 using UIFrameWork;

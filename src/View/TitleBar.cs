@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using NorsaRia.Scripts;
-using NorsaRia.Scripts.View;
 using UIFrameWork;
 using UIFrameWork.Model;
 using UnityEngine;
-using UnityEngine.Serialization;
 using View.Data;
 using View.Window;
 

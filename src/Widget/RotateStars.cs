@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Core.PathCore;
-using DG.Tweening.Plugins.Options;
 using NorsaRia.Scripts;
 using UIFrameWork;
 using UnityEngine;

@@ -3,7 +3,6 @@ using NorsaRia.Scripts;
 using GiftCore.Launch;
 using GiftNewwork;
 using LitJson;
-using MttDriver;
 using UnityEngine;
 
 namespace GiftCore.General {

@@ -21,6 +21,7 @@ namespace GoPlane.View
         // Start is called before the first frame update
         void Start()
         {
+            videoAddCoinsAmout = NorsaRia.Scripts.GameManager.getInstance().RemoteConfig.misc_config.watch_video_coins;
             WatchVideoDesc.text = string.Format("Watch Video+{0}", this.videoAddCoinsAmout);
         }
 

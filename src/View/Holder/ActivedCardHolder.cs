@@ -2,8 +2,6 @@ using Bridge.Data;
 using DG.Tweening;
 using NorsaRia.Scripts;
 using NorsaRia.Scripts.Bridge;
-using NorsaRia.Scripts.Module.Wallet;
-using NorsaRia.Scripts.View.Window;
 using GiftCore;
 using GiftUtils;
 using Module.Wallet;

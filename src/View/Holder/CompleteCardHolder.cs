@@ -1,4 +1,3 @@
-using NorsaRia.Scripts.Module.Wallet;
 using GiftCore.General;
 using UnityEngine;
 using BaseCore.Singleton;

@@ -1,4 +1,3 @@
-using NorsaRia.Scripts.Module.Wallet;
 using GiftUtils;
 using System;
 using UnityEngine;

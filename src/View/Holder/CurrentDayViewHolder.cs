@@ -4,7 +4,7 @@ using NorsaRia.Scripts.View.HomeBox;
 using System;
 using UnityEngine;
 using UIFrameWork;
-using NorsaRia.Scripts.View.Window;
+using View.Window;
 using View.Data;
 using GiftUtils;
 using UIFrameWork.Model;

@@ -1,12 +1,10 @@
 using Bridge.Data;
 using NorsaRia.Scripts;
 using NorsaRia.Scripts.Bridge;
-using NorsaRia.Scripts.Module.Wallet;
 using GiftCore;
 using GiftUtils;
 using Module.Wallet;
 using UnityEngine;
-using NorsaRia.Scripts.View.Window;
 
 namespace View.Holder
 {

@@ -1,8 +1,6 @@
 using Bridge.Data;
 using NorsaRia.Scripts;
 using NorsaRia.Scripts.Bridge;
-using NorsaRia.Scripts.Module.Wallet;
-using NorsaRia.Scripts.View.Window;
 using GiftCore;
 using GiftUtils;
 using LitJson;

@@ -2,7 +2,6 @@ using Bridge.Data;
 using BaseCore.Singleton;
 using DG.Tweening;
 using NorsaRia.Scripts.Bridge;
-using NorsaRia.Scripts.View.Window;
 using GiftCore;
 using GiftUtils;
 using System;

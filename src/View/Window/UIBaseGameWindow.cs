@@ -1,9 +1,8 @@
 using Bridge.Data;
 using NorsaRia.Scripts;
 using NorsaRia.Scripts.Bridge;
-using NorsaRia.Scripts.Module;
-using NorsaRia.Scripts.Module.Game;
-using NorsaRia.Scripts.View;
+using Module;
+using Module.Game;
 using NorsaRia.Scripts.View.HomeBox;
 using GiftUtils;
 using LitJson;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using BaseCore.Event;
 using BaseCore.Singleton;
 using DG.Tweening;
 using GiftUtils;

@@ -3,6 +3,7 @@ using DG.Tweening;
 using GiftCore;
 using UnityEngine;
 using UIFrameWork;
+using UIFrameWork.Model;
 using View.Data;
 
 namespace View.Window

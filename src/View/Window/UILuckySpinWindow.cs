@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using _Scripts.Core.General;
 using BaseCore.Singleton;
 using Bridge.Data;
 using DG.Tweening;
@@ -10,7 +9,6 @@ using LitJson;
 using Module.Game;
 using UIFrameWork;
 using UnityEngine;
-using View.Guide.Data;
 using Object = UnityEngine.Object;
 
 namespace View.Window

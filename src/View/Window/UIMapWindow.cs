@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using _Scripts.Core.General;
 using BaseCore.Singleton;
 using DG.Tweening;
 using NorsaRia.Scripts;
 using NorsaRia.Scripts.Module;
 using NorsaRia.Scripts.Module.Analysis;
-using NorsaRia.Scripts.Utils;
 using GiftCore;
 using GiftCore.General;
 using GiftCore.Offerwall;
@@ -17,8 +15,6 @@ using UIFrameWork;
 using UIFrameWork.Model;
 using UnityEngine;
 using View.Data;
-using View.Guide.Data;
-using View.HomeWindow;
 using Config;
 using Widget.Game;
 

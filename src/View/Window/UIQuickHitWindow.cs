@@ -1,4 +1,3 @@
-using _Scripts.Core.General;
 using DG.Tweening;
 using GiftCore;
 using LitJson;

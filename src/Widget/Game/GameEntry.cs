@@ -4,7 +4,6 @@ using UIFrameWork;
 using UIFrameWork.Model;
 using UnityEngine;
 using View.Data;
-using View.Game_Entrace;
 
 namespace Widget.Game
 {

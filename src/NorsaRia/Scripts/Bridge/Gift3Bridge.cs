@@ -1,5 +1,4 @@
 using System;
-using BaseCore.General;
 using BaseCore.Singleton;
 using Bridge.Data;
 using Config;

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using UnityEngine;
+
+namespace GiftNewwork
+{
+    /// <summary>
+    /// Kept across scene loads; checks the requests of GiftClient every frame and hands each result
+    /// to its callback on the main loop, in the order the requests were made.
+    /// </summary>
+    public class GiftClientRunner : MonoBehaviour
+    {
+        private static GiftClientRunner runner;
+
+        private readonly Queue<KeyValuePair<Task, Action>> pending = new Queue<KeyValuePair<Task, Action>>();
+
+        public static void WaitFor<T>(Task<T> task, Action<T> onDone)
+        {
+            if (runner == null)
+            {
+                GameObject runnerObject = new GameObject("GiftClient");
+                DontDestroyOnLoad(runnerObject);
+                runner = runnerObject.AddComponent<GiftClientRunner>();
+            }
+            runner.pending.Enqueue(new KeyValuePair<Task, Action>(task, () => onDone(task.Result)));
+        }
+
+        void Update()
+        {
+            while (pending.Count > 0 && pending.Peek().Key.IsCompleted)
+            {
+                pending.Dequeue().Value();
+            }
+        }
+    }
+}

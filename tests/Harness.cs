@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The Gift server stand-in on a free loopback port, for one test class.</summary>
+    public sealed class GiftServer : IDisposable
+    {
+        readonly Process process;
+        readonly StringBuilder output = new StringBuilder();
+        public readonly string Url;
+
+        public GiftServer()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Url = "http://127.0.0.1:" + port;
+            process = Start("GiftServer.dll", port.ToString(), null, output);
+            for (int i = 0; i < 100 && !Output.Contains("listening"); i++) System.Threading.Thread.Sleep(50);
+        }
+
+        public string Output { get { lock (output) return output.ToString(); } }
+
+        public void Dispose()
+        {
+            try { process.Kill(); } catch (InvalidOperationException) { }
+        }
+
+        internal static Process Start(string dll, string args, IDictionary<string, string> env, StringBuilder output)
+        {
+            var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, dll) + "\" " + args)
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            if (env != null) foreach (var pair in env) info.Environment[pair.Key] = pair.Value;
+            var process = new Process { StartInfo = info };
+            DataReceivedEventHandler append = (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
+            process.OutputDataReceived += append;
+            process.ErrorDataReceived += append;
+            process.Start();
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+            return process;
+        }
+    }
+
+    /// <summary>Runs the Player with commands on standard input, as a person would, and returns what it printed.</summary>
+    public static class Player
+    {
+        public static string Run(string commands, string serverUrl = "http://127.0.0.1:9", string conversion = null,
+            string prefs = null, string scene = null)
+        {
+            var env = new Dictionary<string, string> { ["GIFT_SERVER_URL"] = serverUrl };
+            if (conversion != null) env["APPSFLYER_CONVERSION"] = "{\"af_status\":\"" + conversion + "\"}";
+            string args = "--prefs \"" + (prefs ?? NewPrefs()) + "\"" + (scene != null ? " --scene " + scene : "");
+            var output = new StringBuilder();
+            var process = GiftServer.Start("Player.dll", args, env, output);
+            process.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
+            process.StandardInput.Close();
+            Assert.True(process.WaitForExit(120000), "the Player did not stop");
+            process.WaitForExit();
+            return output.ToString();
+        }
+
+        public static string NewPrefs()
+        {
+            return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+        }
+
+        /// <summary>What the last `show` printed.</summary>
+        public static string LastShow(string output)
+        {
+            int at = output.LastIndexOf("> show", StringComparison.Ordinal);
+            return at < 0 ? "" : output.Substring(at);
+        }
+    }
+}
