@@ -99,7 +99,7 @@ namespace Player
             Sprite("Body", airship.transform, "airship");
             airship.AddComponent<CircleCollider2D>().radius = 1f;
             var missile = Make("Missile", prefabs);
-            missile.AddComponent<SpriteRenderer>();
+            missile.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/missile");
             missile.AddComponent<MissileComponent>();
             missile.AddComponent<AIFollow>();
             missile.AddComponent<CircleCollider2D>().radius = 0.3f;
