@@ -16,14 +16,13 @@ namespace Tests
         readonly StringBuilder output = new StringBuilder();
         public readonly string Url;
 
-        public GiftServer()
+        public GiftServer() : this("") { }
+
+        internal GiftServer(string config)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = Player.FreePort();
             Url = "http://127.0.0.1:" + port;
-            process = Start("GiftServer.dll", port.ToString(), null, output);
+            process = Start("GiftServer.dll", port + " " + config, null, output);
             for (int i = 0; i < 100 && !Output.Contains("listening"); i++) System.Threading.Thread.Sleep(50);
         }
 
@@ -34,6 +33,11 @@ namespace Tests
             try { process.Kill(); } catch (InvalidOperationException) { }
         }
 
+        static string RepoRoot([System.Runtime.CompilerServices.CallerFilePath] string here = "")
+        {
+            return Path.GetDirectoryName(Path.GetDirectoryName(here));
+        }
+
         internal static Process Start(string dll, string args, IDictionary<string, string> env, StringBuilder output)
         {
             var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, dll) + "\" " + args)
@@ -42,6 +46,7 @@ namespace Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
                 UseShellExecute = false,
+                WorkingDirectory = RepoRoot(),
             };
             if (env != null) foreach (var pair in env) info.Environment[pair.Key] = pair.Value;
             var process = new Process { StartInfo = info };
@@ -58,12 +63,14 @@ namespace Tests
     /// <summary>Runs the Player with commands on standard input, as a person would, and returns what it printed.</summary>
     public static class Player
     {
-        public static string Run(string commands, string serverUrl = "http://127.0.0.1:9", string conversion = null,
-            string prefs = null, string scene = null)
+        public static string Run(string commands, string serverUrl = null, string conversion = null,
+            string prefs = null, string scene = null, string androidData = null)
         {
+            serverUrl = serverUrl ?? "http://127.0.0.1:" + FreePort();
             var env = new Dictionary<string, string> { ["GIFT_SERVER_URL"] = serverUrl };
             if (conversion != null) env["APPSFLYER_CONVERSION"] = "{\"af_status\":\"" + conversion + "\"}";
-            string args = "--prefs \"" + (prefs ?? NewPrefs()) + "\"" + (scene != null ? " --scene " + scene : "");
+            string args = "--prefs \"" + (prefs ?? NewPrefs()) + "\"" + (scene != null ? " --scene " + scene : "")
+                + (androidData != null ? " --android-data \"" + androidData + "\"" : "");
             var output = new StringBuilder();
             var process = GiftServer.Start("Player.dll", args, env, output);
             process.StandardInput.Write(commands.Replace(";", "\n") + "\nquit\n");
@@ -71,6 +78,15 @@ namespace Tests
             Assert.True(process.WaitForExit(120000), "the Player did not stop");
             process.WaitForExit();
             return output.ToString();
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         public static string NewPrefs()

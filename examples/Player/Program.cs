@@ -18,18 +18,20 @@ namespace Player
         {
             string scene = "GiftLoading";
             string prefs = Path.Combine(Path.GetTempPath(), "player-prefs.json");
+            string root = FindRepoRoot();
+            string androidData = Path.Combine(root, "stubs", "Android", "Data");
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--scene") scene = args[i + 1];
                 else if (args[i] == "--prefs") prefs = args[i + 1];
+                else if (args[i] == "--android-data") androidData = args[i + 1];
             }
             Console.OutputEncoding = Encoding.UTF8;
-            string root = FindRepoRoot();
             Application.dataPath = Path.Combine(root, "src");
             Application.productName = "GiftGame";
             Application.identifier = "com.pelderel.giftgame";
             EngineHost.PlayerPrefsPath = prefs;
-            AndroidSide.Install(Path.Combine(root, "stubs", "Android", "Data"));
+            AndroidSide.Install(androidData);
             EngineHost.SceneBuilder = Scenes.Build;
             SceneManager.LoadScene(scene);
 
@@ -124,13 +126,17 @@ namespace Player
             Frames(1);
         }
 
-        /// <summary>The active object whose path ends with the given name or path; the newest wins.</summary>
+        /// <summary>The active object whose path ends with the given name or path; the newest wins,
+        /// or with NAME#N the Nth in creation order.</summary>
         public static GameObject Find(string name)
         {
-            return EngineHost.AllObjects()
+            int hash = name.LastIndexOf('#');
+            int nth = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 0;
+            if (hash > 0) name = name.Substring(0, hash);
+            var found = EngineHost.AllObjects()
                 .Where(go => go && go.activeInHierarchy)
-                .Where(go => PathOf(go) == name || PathOf(go).EndsWith("/" + name))
-                .LastOrDefault();
+                .Where(go => PathOf(go) == name || PathOf(go).EndsWith("/" + name)).ToList();
+            return nth > 0 ? found.ElementAtOrDefault(nth - 1) : found.LastOrDefault();
         }
 
         public static string PathOf(GameObject go)
@@ -164,9 +170,10 @@ namespace Player
 
         static string FindRepoRoot()
         {
-            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-                if (Directory.Exists(Path.Combine(dir.FullName, "src", "Resources")) && Directory.Exists(Path.Combine(dir.FullName, "stubs")))
-                    return dir.FullName;
+            foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+                for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                    if (Directory.Exists(Path.Combine(dir.FullName, "src", "Resources")) && Directory.Exists(Path.Combine(dir.FullName, "stubs")))
+                        return dir.FullName;
             return Directory.GetCurrentDirectory();
         }
     }

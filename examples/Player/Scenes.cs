@@ -175,26 +175,14 @@ namespace Player
             var iap = Make("IapWindow", canvas.transform, false);
             var iapWindow = iap.AddComponent<IapWindow>();
             iapWindow.ProductGrid = Make("ProductGrid", iap.transform);
-            var purchase = Make("PurchaseItem", prefabs);
-            var purchaseItem = purchase.AddComponent<PurchaseItem>();
-            purchaseItem.rewardText = Label("RewardText", purchase.transform);
-            purchaseItem.priceText = Label("PriceText", purchase.transform);
-            purchase.AddComponent<Button>().onClick.AddListener(purchaseItem.OnItemClick);
-            iapWindow.PurchaseItemPrefab = purchase;
+            iapWindow.PurchaseItemPrefab = Resources.Load<GameObject>("Prefabs/GoPlane/PurchaseItem");
             Button("FreeCoinsButton", iap.transform, iapWindow.OnGetFreeCoinsClick);
             Button("CloseButton", iap.transform, iapWindow.OnCloseClick);
 
             var skins = Make("SkinView", canvas.transform, false);
             var skinView = skins.AddComponent<SkinView>();
             skinView.SkinGrid = Make("SkinGrid", skins.transform);
-            var skinItem = Make("PlaneSkinItem", prefabs);
-            var planeSkinItem = skinItem.AddComponent<PlaneSkinItem>();
-            planeSkinItem.CheckMark = Make("CheckMark", skinItem.transform);
-            planeSkinItem.PriceBar = Make("PriceBar", skinItem.transform);
-            planeSkinItem.priceLabel = Label("PriceLabel", planeSkinItem.PriceBar.transform);
-            planeSkinItem.PlaneImage = Add<Image>("PlaneImage", skinItem.transform);
-            skinItem.AddComponent<Button>().onClick.AddListener(() => planeSkinItem.OnItemClick(planeSkinItem));
-            skinView.PlaneSkinPrefab = skinItem;
+            skinView.PlaneSkinPrefab = Resources.Load<GameObject>("Prefabs/GoPlane/PlaneSkinItem");
             var getMore = Make("GetMoreWindow", skins.transform, false);
             var getMoreWindow = getMore.AddComponent<PlaneGetMoreWindow>();
             getMoreWindow.WatchVideoDesc = Label("WatchVideoDesc", getMore.transform);

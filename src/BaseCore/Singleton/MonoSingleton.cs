@@ -8,7 +8,8 @@ namespace BaseCore.Singleton
 
         /// <summary>
         /// The live T in the scene; if there is none, a GameObject named after the class is made with
-        /// T on it. The name matters: the native side sends its answers to objects by name.
+        /// T on it, kept across scene loads. The name matters: the native side sends its answers to
+        /// objects by name.
         /// </summary>
         public static T Instance
         {
@@ -21,6 +22,7 @@ namespace BaseCore.Singleton
                 if (instance == null)
                 {
                     instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                    DontDestroyOnLoad(instance.gameObject);
                 }
                 return instance;
             }

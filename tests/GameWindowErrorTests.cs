@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using LitJson;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>A failed server answer in each game window: nothing is won and the player can try again.</summary>
+    public class GameWindowErrorTests : IClassFixture<GiftServer>
+    {
+        readonly GiftServer server;
+
+        public GameWindowErrorTests(GiftServer server) { this.server = server; }
+
+        /// <summary>A copy of the Android side's answers without one file, with a game put in play or the day's stars set.</summary>
+        static string Answers(string missing, string inPlay = null, int dayStars = 0)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "android-data-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string file in Directory.GetFiles(Path.Combine(ViewRulesTests.Repo(), "stubs", "Android", "Data")))
+                if (Path.GetFileName(file) != missing + ".json") File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            string center = Path.Combine(dir, "refreshGameCenter.json");
+            JsonData data = JsonMapper.ToObject(File.ReadAllText(center));
+            foreach (JsonData day in data["game_calendar"])
+            {
+                if ((string)day["status"] != "playing") continue;
+                day["collected_star"] = dayStars;
+                if (inPlay != null)
+                    foreach (JsonData game in day["game_map"]) game["is_playing"] = (string)game["game_id"] == inPlay;
+            }
+            File.WriteAllText(center, data.ToJson());
+            return dir;
+        }
+
+        static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
+
+        [Theory]
+        [InlineData("LuckySpinStar", "SpinEntry1", 3)]
+        [InlineData("SlotsStar", "SlotEntry1", 3)]
+        [InlineData("QuickHitStar", "HitEntry1", 16)]
+        public void FailedPlayAnswerTakesTheStarBackAndLetsThePlayerStartAgain(string game, string entry, int seconds)
+        {
+            string data = Answers("playGame_" + game, game);
+            string output = Player.Run($"wait 5;tap Entry;wait 2;tap {entry};wait 2;tap StartBtn;wait {seconds};tap StartBtn;wait {seconds};show",
+                server.Url, "Non-organic", androidData: data);
+            Directory.Delete(data, true);
+            Assert.Equal(2, Count(output, "[Android] Gift3Bridge.playGame {\"game_id\":\"" + game + "\""));
+            string screen = Player.LastShow(output);
+            Assert.Contains("StartBtn", screen);
+            Assert.DoesNotContain("Star0", screen);
+            Assert.DoesNotContain("UIGetCoinsWindow", screen);
+        }
+
+        [Fact]
+        public void FailedCashSpinAnswerShowsTheCloseButtonAndLetsThePlayerSpinAgain()
+        {
+            string data = Answers("getBigReward", dayStars: 8);
+            string output = Player.Run("wait 5;tap Entry;wait 2;show;tap SpinBtn;wait 2;tap SpinBtn;wait 2;show",
+                server.Url, "Non-organic", androidData: data);
+            Directory.Delete(data, true);
+            string before = output.Substring(0, output.IndexOf("> tap SpinBtn", StringComparison.Ordinal));
+            Assert.Contains("UICashSpinWindow", before);
+            Assert.DoesNotContain("CloseBtn", before);
+            Assert.Equal(2, Count(output, "[Android] Gift3Bridge.getBigReward"));
+            Assert.Contains("CloseBtn", Player.LastShow(output));
+        }
+    }
+}

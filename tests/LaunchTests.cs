@@ -1,0 +1,68 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The launch layer: login on the Gift server, the scene it leads to, relogin and events.</summary>
+    public class LaunchTests : IClassFixture<GiftServer>
+    {
+        readonly GiftServer server;
+
+        public LaunchTests(GiftServer server) { this.server = server; }
+
+        static int Count(string text, string pattern) => Regex.Matches(text, Regex.Escape(pattern)).Count;
+
+        [Fact]
+        public void MoneyUserReachesTheHomeCalendarAndGoodUserTheGame()
+        {
+            string money = Player.Run("wait 5;show", server.Url, "Non-organic");
+            Assert.Contains("[Android] GiftAccountBridge.OnCreate", money);
+            Assert.Contains("[Android] AppUnityBridge.onEvent finish_launch resultinfo MoneyUserScene", money);
+            string screen = Player.LastShow(money);
+            Assert.Contains("UIHomeWindow", screen);
+            Assert.Contains("CurrentDay(Clone)", screen);
+            Assert.Contains("\"af_status\":\"Non-organic\"", server.Output);
+
+            string good = Player.Run("wait 5;show", server.Url, "Organic");
+            Assert.Contains("[Android] GiftAccountBridge.LoginSucceed", good);
+            screen = Player.LastShow(good);
+            Assert.Contains("PlayButton", screen);
+            Assert.DoesNotContain("UIHomeWindow", screen);
+        }
+
+        [Fact]
+        public void ConversionWithAnotherStatusLogsInAgainAndSwitchesHome()
+        {
+            string output = Player.Run("wait 5;native AppsFlyerTrackerCallbacks onConversionDataSuccess {\"af_status\":\"Non-organic\"};wait 5;show",
+                server.Url, "Organic");
+            Assert.Contains("[Android] GiftAccountBridge.ReloginSucceed", output);
+            Assert.Contains("UIHomeWindow", Player.LastShow(output));
+        }
+
+        [Fact]
+        public void FailedLoginTellsNativeAndTriesAgainOnRequest()
+        {
+            string output = Player.Run("wait 3;native GiftAccountBridge _OnTryLoginAgain;wait 3");
+            Assert.Equal(2, Count(output, "[Android] GiftAccountBridge.LoginFail"));
+            Assert.DoesNotContain("LoginSucceed", output);
+        }
+
+        [Fact]
+        public void FinishLaunchIsSentOncePerInstall()
+        {
+            string prefs = Player.NewPrefs();
+            string first = Player.Run("wait 5", server.Url, "Organic", prefs);
+            string second = Player.Run("wait 5", server.Url, "Organic", prefs);
+            Assert.Equal(1, Count(first, "onEvent finish_launch"));
+            Assert.Equal(0, Count(second, "onEvent finish_launch"));
+        }
+
+        [Fact]
+        public void FirstSignupUserWithStartSpinGetsTheStarterSpin()
+        {
+            using var firstSignup = new GiftServer("login_first_signup.json");
+            string output = Player.Run("wait 5;show", firstSignup.Url, "Organic");
+            Assert.Contains("UIStartupSpinWindow", Player.LastShow(output));
+        }
+    }
+}
