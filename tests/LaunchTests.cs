@@ -58,11 +58,16 @@ namespace Tests
         }
 
         [Fact]
-        public void FirstSignupUserWithStartSpinGetsTheStarterSpin()
+        public void StarterSpinLeadsToBigWinThenToTheGoodUserGame()
         {
             using var firstSignup = new GiftServer("login_first_signup.json");
-            string output = Player.Run("wait 5;show", firstSignup.Url, "Organic");
-            Assert.Contains("UIStartupSpinWindow", Player.LastShow(output));
+            string output = Player.Run("wait 5;tap SpinBtn;wait 12;show;tap CollectBtn;wait 3;show", firstSignup.Url, "Organic");
+            string bigWin = output.Substring(output.IndexOf("> show"));
+            Assert.Contains("Reward label=\"x 500\"", bigWin);
+            Assert.Contains("From label=\"Starter Reward\"", bigWin);
+            string game = Player.LastShow(output);
+            Assert.Contains("PlayButton", game);
+            Assert.Contains("CoinsText text=\"500\"", game);
         }
     }
 }
