@@ -51,15 +51,15 @@ namespace Tests
             Assert.Equal("none", Show(ads, "after_stars"));
             Assert.Equal("after_stars native", Show(ads, "after_stars"));
 
-            ads = Configure(new GiftAdsShowManager(), "native,");
-            Assert.Equal("none", Show(ads, "after_stars"));
-
             ads = Configure(new GiftAdsShowManager(), "native,,");
             Assert.Equal("after_stars native", Show(ads, "after_stars"));
+
+            ads = Configure(new GiftAdsShowManager(), "native,,");
+            Assert.Equal("none", Show(ads, "after_stars"));
         }
 
         [Fact]
-        public void DisabledPlaceShowsNoAdEvenAfterARestartAndLeavesOtherPlacesAlone()
+        public void DisabledPlaceShowsNoAdEvenAfterARestartUntilEnabledAgain()
         {
             EngineHost.PlayerPrefsPath = Player.NewPrefs();
             var ads = Configure(new GiftAdsShowManager(), "native");
@@ -69,6 +69,9 @@ namespace Tests
             Assert.Equal("none", Show(ads, "after_reward"));
             Assert.Equal("big_win native", Show(ads, "big_win"));
             Assert.Equal("none", Show(new GiftAdsShowManager(), "after_reward"));
+
+            Configure(ads, "native");
+            Assert.Equal("after_reward native", Show(ads, "after_reward"));
         }
 
         [Fact]

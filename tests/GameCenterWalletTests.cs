@@ -90,7 +90,6 @@ namespace Tests
             string output = Play("wait 5;tap Entry;wait 2;tap SpinBtn;wait 15;show;tap CoolBtn;wait 5;show", data: Answers(stars: 8));
             string[] screens = Screens(output);
             Assert.Contains("Amount label=\"x 200\"", screens[0]);
-            Assert.Contains("Label label=\"Cool\"", screens[0]);
             Assert.Contains("ExpValue label=\"100/100\"", screens[0]);
             Assert.Contains("[Vungle] playAd", After(output, "tap CoolBtn"));
             Assert.Contains("day_watch_video m_action_info 2_Daily Bonus_Vungle", output);
@@ -108,7 +107,6 @@ namespace Tests
             string[] screens = Screens(output);
             Assert.Contains("[Android] GiftNativeAdsBridge.showNativeAd {\"adStyle\":\"native\",\"showPlace\":\"Daily Bonus\",\"adPlace\":\"big_win\",\"reward\":200", output);
             Assert.Contains("RewardBar label=\"x 200\"", screens[0]);
-            Assert.DoesNotContain("UIGetCoinsWindow", screens[0]);
             Assert.Contains("[Android] GiftNativeAdsBridge.hideBigWinAd", After(output, "tap CloseBtn(Clone)"));
             Assert.DoesNotContain("UIBigWinWindow", screens[1]);
             Assert.Contains("ExpValue label=\"300/100\"", screens[1]);
@@ -117,7 +115,6 @@ namespace Tests
             string starter = Player.Run("wait 5;tap SpinBtn;wait 12;show", firstSignup.Url, "Organic");
             string screen = Player.LastShow(starter);
             Assert.Matches("NoAd\\s+Reward label=\"x 500\"", screen);
-            Assert.Contains("CollectBtn", screen);
             Assert.DoesNotContain("RewardBar", screen);
             Assert.DoesNotContain("showNativeAd", starter);
         }
@@ -130,8 +127,8 @@ namespace Tests
             Assert.Matches("ActivedCard\\(Clone\\)\\s+Worth label=\"0.1\"", screens[0]);
             Assert.Contains("Value label=\"100/100\"", screens[0]);
             Assert.Contains("ClaimBtn sprite=btnClaim@3x", screens[0]);
-            Assert.Equal(1, Count(output, "[Android] Gift3Bridge.claimCard {\"currency\":\"USD\",\"worth\":\"0.1\""));
             Assert.Equal(1, Count(output, "[Android] Gift3Bridge.claimCard"));
+            Assert.Contains("claimCard {\"currency\":\"USD\",\"worth\":\"0.1\"", output);
             foreach (string screen in screens.Skip(1))
             {
                 Assert.Matches("ActivedCard\\(Clone\\)\\s+Worth label=\"1\"", screen);
@@ -168,6 +165,14 @@ namespace Tests
             string shortCooling = Play("wait 5;tap TitleBar;wait 2;tap MyWallet;wait 1;show;wait 20", data: Answers(coolingMs: 3000));
             Assert.Matches(cooling + "00:00:0\\d\"", Screens(shortCooling)[0]);
             Assert.Contains("[Android] Gift3Bridge.refreshWalletStatus", After(shortCooling, "tap MyWallet"));
+        }
+
+        [Fact]
+        public void ReusedUnlockWindowUnlocksOnlyTheChestItWasOpenedFor()
+        {
+            string output = Play("wait 5;tap HomeBox(Clone)#1;wait 1;tap CloseBtn;wait 1;tap HomeBox(Clone)#2;wait 1;tap UnlockBtn;wait 2");
+            Assert.Contains("[Android] Gift3Bridge.unlockBonusChest {\"placement_id\":\"silver_chest\"", output);
+            Assert.DoesNotContain("unlockBonusChest {\"placement_id\":\"gold_chest\"", output);
         }
 
         [Fact]

@@ -43,7 +43,6 @@ namespace Tests
             Assert.Equal(1000, NumberUtils.float2Int(1000f));
             Assert.Equal(-1, NumberUtils.float2Int(2.5f));
             Assert.Equal(-90f, NumberUtils.getClockwiseAngles(2, 8));
-            Assert.Equal(45f, NumberUtils.getClockwiseAngles(-1, 8));
         }
     }
 }

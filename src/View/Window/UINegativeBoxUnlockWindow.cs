@@ -39,8 +39,8 @@ namespace View.Window
             }
             RewardLabel.text = "+ " + dataBonusChestUnlock.reward;//加号是前端自己加的
             UnlockBtn.isEnabled = dataBonusChestUnlock.videoIsReady;
-            // Each show adds another click handler to the same button, so handlers from earlier
-            // shows are still attached.
+            // The window is reused, so the previous chest's callback goes first.
+            UnlockBtn.onClick.Clear();
             UnlockBtn.onClick.Add(new EventDelegate(dataBonusChestUnlock.unlockCallback));
         }
         

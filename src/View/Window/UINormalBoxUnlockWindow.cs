@@ -40,6 +40,8 @@ namespace View.Window
 
             RewardLabel.text = AdjustRewardShow(dataBonusChestUnlock.reward,0.9f) + "-" + AdjustRewardShow(dataBonusChestUnlock.reward, 5f);
             UnlockBtn.isEnabled = dataBonusChestUnlock.videoIsReady;
+            // The window is reused, so the previous chest's callback goes first.
+            UnlockBtn.onClick.Clear();
             UnlockBtn.onClick.Add(new EventDelegate(dataBonusChestUnlock.unlockCallback));
         }
         
