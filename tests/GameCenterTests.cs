@@ -92,7 +92,7 @@ namespace Tests
         {
             string output = Run("wait 8;tap Entry;wait 2;tap SlotEntry1;wait 1;show;tap SpinEntry1;wait 1;tap StartBtn;wait 7;tap CoolBtn;wait 9;show;tap BackBtn;wait 2;show");
             var screens = Screens(output);
-            Assert.DoesNotContain("Gift3Bridge.playGame", output.Substring(0, output.IndexOf("> tap SpinEntry1", StringComparison.Ordinal)));
+            Assert.DoesNotContain("UISlotWindow", screens[0]);
             Assert.Contains("LightWheel", Node(screens[0], "SpinEntry1"));
             Assert.Contains("GrayWheel", Node(screens[0], "SlotEntry1"));
             Assert.Contains("StarsLabel label=\"0/8\"", screens[0]);
@@ -108,10 +108,11 @@ namespace Tests
         public void LuckySpinSlotAndQuickHitPayTheRewardTheServerGave()
         {
             string output = Run("wait 8;tap Entry;wait 2;tap SpinEntry1;wait 1;tap StartBtn;wait 7;show;tap CoolBtn;wait 9;show;"
-                + "tap SlotEntry1;wait 1;tap StartBtn;wait 6;show;tap CoolBtn;wait 9;show;tap BoxEntry1;wait 9;tap CloseBtn(Clone);wait 9;"
+                + "tap SlotEntry1;wait 1;tap StartBtn;wait 6;show;tap CoolBtn;wait 9;show;tap BoxEntry1;wait 9;tap CloseBtn(Clone);wait 9;show;"
                 + "tap HitEntry1;wait 1;show;tap StartBtn;wait 6;tap TapBtn;wait 0.2;tap TapBtn;wait 14;show;tap CoolBtn;wait 9;show");
-            var screens = Screens(output);
+            var screens = Screens(output).Where((screen, i) => i != 4).ToList();
             Assert.Equal(7, screens.Count);
+            Assert.Equal("450", Bar(Screens(output)[4]));
             Assert.Contains("From label=\"Lucky Spin\"", screens[0]);
             Assert.Contains("Amount label=\"x 100\"", screens[0]);
             Assert.Equal("200", Bar(screens[1]));

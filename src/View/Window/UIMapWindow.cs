@@ -68,6 +68,7 @@ namespace View.Window
                             () => {
                                 if (gameReward.reward > 0) {
                                     CommonBars.showRewardCoins(gameReward.reward, delegate {
+                                        GameManager.getInstance().AddCoins(gameReward.reward);
                                         refreshUIWithGameReward(gameReward);
                                     });
                                 }

@@ -84,8 +84,8 @@ namespace Widget.Game {
         }
 
         /// <summary>
-        /// The star and the analytics call happen as soon as the reward arrives, while coins and
-        /// action wait for the ad callback after a 0.8 s delay.
+        /// The star and the analytics call happen as soon as the reward arrives, while action waits
+        /// for the ad callback after a 0.8 s delay; the map adds the coins after its coin animation.
         /// </summary>
         private void showReward(Module.Game.GameReward curGameReward) {
             NorsaRia.Scripts.GameManager.getInstance().AddCollectedStar(1);
@@ -99,7 +99,6 @@ namespace Widget.Game {
 
             StartCoroutine(DelayAction(0.8f, () => {
                 NorsaRia.Scripts.CommonController.Instance.showReward(ShowAdReq, () => {
-                    NorsaRia.Scripts.GameManager.getInstance().AddCoins(curGameReward.reward);
                     // action is called without a null check, so a subscriber must be set before
                     // Play.
                     action(curGameReward);
