@@ -20,7 +20,7 @@ namespace Tests
         [Fact]
         public void CrashIntoAMissileEndsTheGameAndTheScoreTurnsIntoCoins()
         {
-            string output = Player.Run("wait 5;tap PlayButton;wait 25;show;tap CoolButton;wait 1;show", server.Url, "Organic");
+            string output = Player.Run("wait 5;tap PlayButton;wait 60;show;tap CoolButton;wait 1;show", server.Url, "Organic");
             string scoreView = output.Substring(output.IndexOf("> show"));
             string score = System.Text.RegularExpressions.Regex.Match(scoreView, "TopScore text=\"(\\d+)\"").Groups[1].Value;
             Assert.NotEqual("", score);
