@@ -18,34 +18,20 @@ namespace Tests
 
         const string GuidesSeen = "\"guideStep0\":1,\"guideStep1\":1,\"guideStep2\":1,\"guideStep3\":1,\"guideStep4\":1";
 
-        static string Prefs(string entries)
-        {
-            string prefs = Player.NewPrefs();
-            File.WriteAllText(prefs, "{" + entries + "}");
-            return prefs;
-        }
-
         /// <summary>A copy of the Android side's answers with another game of the sample day in play.</summary>
         static string Answers(string inPlay)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "android-data-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            foreach (string file in Directory.GetFiles(Path.Combine(ViewRulesTests.Repo(), "stubs", "Android", "Data")))
-                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
-            string center = Path.Combine(dir, "refreshGameCenter.json");
-            JsonData data = JsonMapper.ToObject(File.ReadAllText(center));
-            foreach (JsonData day in data["game_calendar"])
-                foreach (JsonData game in day["game_map"]) game["is_playing"] = (string)game["game_id"] == inPlay;
-            File.WriteAllText(center, data.ToJson());
+            string dir = Player.CopyAnswers();
+            Player.EditAnswer(dir, "refreshGameCenter", data =>
+            {
+                foreach (JsonData day in data["game_calendar"])
+                    foreach (JsonData game in day["game_map"]) game["is_playing"] = (string)game["game_id"] == inPlay;
+            });
             return dir;
         }
 
         string Run(string commands, string prefs = null, string data = null) =>
-            Player.Run(commands, server.Url, "Non-organic", prefs ?? Prefs(GuidesSeen), androidData: data);
-
-        /// <summary>What each `show` printed, in order.</summary>
-        static List<string> Screens(string output) => output.Split("> show\n").Skip(1)
-            .Select(s => s.IndexOf("\n> ", StringComparison.Ordinal) is int end && end >= 0 ? s.Substring(0, end) : s).ToList();
+            Player.Run(commands, server.Url, "Non-organic", prefs ?? Player.NewPrefs(GuidesSeen), androidData: data);
 
         /// <summary>The first object of that name in a screen with what is shown under it.</summary>
         static string Node(string screen, string name)
@@ -91,7 +77,7 @@ namespace Tests
         public void MapPlaysOnlyTheGameInPlayThenCountsItsStarAndLightsTheNextGame()
         {
             string output = Run("wait 8;tap Entry;wait 2;tap SlotEntry1;wait 1;show;tap SpinEntry1;wait 1;tap StartBtn;wait 7;tap CoolBtn;wait 9;show;tap BackBtn;wait 2;show");
-            var screens = Screens(output);
+            var screens = Player.Screens(output);
             Assert.DoesNotContain("UISlotWindow", screens[0]);
             Assert.Contains("LightWheel", Node(screens[0], "SpinEntry1"));
             Assert.Contains("GrayWheel", Node(screens[0], "SlotEntry1"));
@@ -110,9 +96,9 @@ namespace Tests
             string output = Run("wait 8;tap Entry;wait 2;tap SpinEntry1;wait 1;tap StartBtn;wait 7;show;tap CoolBtn;wait 9;show;"
                 + "tap SlotEntry1;wait 1;tap StartBtn;wait 6;show;tap CoolBtn;wait 9;show;tap BoxEntry1;wait 9;tap CloseBtn(Clone);wait 9;show;"
                 + "tap HitEntry1;wait 1;show;tap StartBtn;wait 6;tap TapBtn;wait 0.2;tap TapBtn;wait 14;show;tap CoolBtn;wait 9;show");
-            var screens = Screens(output).Where((screen, i) => i != 4).ToList();
+            var screens = Player.Screens(output).Where((screen, i) => i != 4).ToList();
             Assert.Equal(7, screens.Count);
-            Assert.Equal("450", Bar(Screens(output)[4]));
+            Assert.Equal("450", Bar(Player.Screens(output)[4]));
             Assert.Contains("From label=\"Lucky Spin\"", screens[0]);
             Assert.Contains("Amount label=\"x 100\"", screens[0]);
             Assert.Equal("200", Bar(screens[1]));
@@ -136,7 +122,7 @@ namespace Tests
             string output = Run("wait 8;tap Entry;wait 2;tap BoxEntry2;wait 9;show;tap CloseBtn(Clone);wait 9;show;tap HitEntry2;wait 2;show;tap OkBtn;wait 1;show",
                 data: data);
             Directory.Delete(data, true);
-            var screens = Screens(output);
+            var screens = Player.Screens(output);
             Assert.Contains("RewardBar label=\"x 200\"", Node(screens[0], "UIBigWinWindow"));
             Assert.Contains("[Android] GiftNativeAdsBridge.showNativeAd {\"adStyle\":\"native\",\"showPlace\":\"MapTopBox\",\"adPlace\":\"big_win\",\"reward\":200", output);
             Assert.DoesNotContain("UIBigWinWindow", screens[1]);
@@ -156,12 +142,12 @@ namespace Tests
             string first = Run("wait 8;show;tap Entry;wait 2;show;tap SpinEntry1;wait 1;tap StartBtn;wait 7;tap CoolBtn;wait 9;show;"
                 + "tap DailySpin;wait 1;tap CloseBtn;wait 1;tap SlotEntry1;wait 1;tap StartBtn;wait 6;tap CoolBtn;wait 6;show;"
                 + "tap TitleBar;wait 3;show;tap ClaimBtn;wait 3;show", prefs);
-            var messages = Screens(first).Select(s => Regex.Match(s, "GuideMessage sprite=(\\w+)@").Groups[1].Value);
+            var messages = Player.Screens(first).Select(s => Regex.Match(s, "GuideMessage sprite=(\\w+)@").Groups[1].Value);
             Assert.Equal(new[] { "guideMsgStart", "guideMsgSpin", "guideMsgCashSpin", "guideMsgCoinBar", "guideMsgClaim", "" }, messages);
             Assert.Equal(new[] { "Start", "Spin", "CashSpin", "CoinBar", "Claim" }, Events(first, "guide_path"));
 
             string second = Run("wait 8;show;tap Entry;wait 2;show;tap SpinEntry1;wait 1;tap StartBtn;wait 7;tap CoolBtn;wait 9;show", prefs);
-            Assert.All(Screens(second), screen => Assert.DoesNotContain("UIGuideWindow", screen));
+            Assert.All(Player.Screens(second), screen => Assert.DoesNotContain("UIGuideWindow", screen));
             Assert.Empty(Events(second, "guide_path"));
             Assert.Contains("StarsLabel label=\"1/8\"", Player.LastShow(second));
         }
@@ -176,7 +162,7 @@ namespace Tests
 
             string started = DateTime.Now.AddHours(-36).ToString(CultureInfo.InvariantCulture);
             string secondDay = Run("wait 8;tap Entry;wait 2;show;tap OfferwallBox;wait 1",
-                Prefs(GuidesSeen + ",\"g3_start_day\":\"" + started + "\""));
+                Player.NewPrefs(GuidesSeen + ",\"g3_start_day\":\"" + started + "\""));
             Assert.Contains("OfferwallBox", Player.LastShow(secondDay));
             Assert.Equal(new[] { "map_fyber_qztc", "map_fyber_chest" }, Events(secondDay, "home_chest_click"));
             Assert.Equal(2, Regex.Matches(secondDay, "\\[Fyber\\] offer wall shown").Count);
@@ -185,7 +171,7 @@ namespace Tests
         [Fact]
         public void AfterRewardAdsRotateAcrossARestartAndANativeAdFinishClosesThePopup()
         {
-            string prefs = Prefs(GuidesSeen);
+            string prefs = Player.NewPrefs(GuidesSeen);
             string first = Run("wait 8;tap Entry;wait 2;tap SpinEntry1;wait 1;tap StartBtn;wait 7;tap CoolBtn;wait 9;"
                 + "tap SlotEntry1;wait 1;tap StartBtn;wait 6;tap CoolBtn;wait 3", prefs);
             Assert.Contains("[Android] AppUnityBridge.onEvent day_watch_video m_action_info 2_Lucky Spin_Vungle", first);
@@ -196,7 +182,7 @@ namespace Tests
             string afterCool = second.Substring(second.LastIndexOf("> tap CoolBtn", StringComparison.Ordinal));
             Assert.Contains("[Android] GiftNativeAdsBridge.showNativeAd {\"adStyle\":\"native\",\"showPlace\":\"Lucky Spin\",\"adPlace\":\"after_reward\"", afterCool);
             Assert.DoesNotContain("[Vungle] playAd", afterCool.Substring(0, afterCool.IndexOf("> wait", StringComparison.Ordinal)));
-            var screens = Screens(second);
+            var screens = Player.Screens(second);
             Assert.Contains("UIGetCoinsWindow", screens[0]);
             Assert.DoesNotContain("UIGetCoinsWindow", screens[1]);
             Assert.Contains("UIMapWindow", screens[1]);

@@ -24,19 +24,16 @@ namespace Tests
         /// <summary>A copy of the Android side's answers with the day's stars, a big-win spin or short card cooldowns.</summary>
         static string Answers(int stars = 0, bool bigWin = false, int coolingMs = 0)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "android-data-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            foreach (string file in Directory.GetFiles(Path.Combine(ViewRulesTests.Repo(), "stubs", "Android", "Data")))
-                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            string dir = Player.CopyAnswers();
             if (stars > 0)
-                Edit(dir, "refreshGameCenter", data =>
+                Player.EditAnswer(dir, "refreshGameCenter", data =>
                 {
                     foreach (JsonData day in data["game_calendar"])
                         if ((string)day["status"] == "playing") day["collected_star"] = stars;
                 });
-            if (bigWin) Edit(dir, "getBigReward", data => data["is_big_win"] = true);
+            if (bigWin) Player.EditAnswer(dir, "getBigReward", data => data["is_big_win"] = true);
             if (coolingMs > 0)
-                Edit(dir, "refreshWalletStatus", data =>
+                Player.EditAnswer(dir, "refreshWalletStatus", data =>
                 {
                     foreach (JsonData card in data["wallet"]["redeemed_card_list"])
                         if ((string)card["status"] == "cooling_down") card["cool_down_remain_time"] = coolingMs;
@@ -44,27 +41,13 @@ namespace Tests
             return dir;
         }
 
-        static void Edit(string dir, string method, Action<JsonData> change)
-        {
-            string file = Path.Combine(dir, method + ".json");
-            JsonData data = JsonMapper.ToObject(File.ReadAllText(file));
-            change(data);
-            File.WriteAllText(file, data.ToJson());
-        }
-
-        /// <summary>What each `show` printed, in order.</summary>
-        static string[] Screens(string output) => output.Split("> show").Skip(1)
-            .Select(s => s.IndexOf("\n> ", StringComparison.Ordinal) is int end && end >= 0 ? s.Substring(0, end) : s).ToArray();
-
-        static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
-
         static string After(string output, string command) => output.Substring(output.IndexOf("> " + command, StringComparison.Ordinal));
 
         [Fact]
         public void CashSpinOpensGetMoreWithTooFewStarsAndSpinsForThePrizeWithEnough()
         {
             string few = Play("wait 5;tap Entry;wait 2;tap DailySpin;wait 1;tap SpinBtn;wait 1;show;tap OkBtn;wait 1;show");
-            string[] screens = Screens(few);
+            var screens = Player.Screens(few);
             Assert.Contains("StarsLabel label=\"0/8\"", screens[0]);
             Assert.Contains("UICashSpinWindow", screens[0]);
             Assert.Contains("UIGetMoreWindow", screens[0]);
@@ -74,11 +57,11 @@ namespace Tests
             Assert.Contains("UIMapWindow", screens[1]);
 
             string enough = Play("wait 5;tap Entry;wait 2;show;tap SpinBtn;tap SpinBtn;wait 15;show", data: Answers(stars: 8));
-            screens = Screens(enough);
+            screens = Player.Screens(enough);
             Assert.Contains("StarsLabel label=\"8/8\"", screens[0]);
             Assert.Contains("UICashSpinWindow", screens[0]);
             Assert.DoesNotContain("CloseBtn", screens[0]);
-            Assert.Equal(1, Count(enough, "[Android] Gift3Bridge.getBigReward"));
+            Assert.Equal(1, Player.Count(enough, "[Android] Gift3Bridge.getBigReward"));
             Assert.Contains("From label=\"Daily Bonus\"", screens[1]);
             Assert.Contains("Amount label=\"x 200\"", screens[1]);
             Assert.Contains("StarsLabel label=\"0/8\"", screens[1]);
@@ -88,7 +71,7 @@ namespace Tests
         public void GetCoinsPopupPlaysAnAdThenAddsTheCoins()
         {
             string output = Play("wait 5;tap Entry;wait 2;tap SpinBtn;wait 15;show;tap CoolBtn;wait 5;show", data: Answers(stars: 8));
-            string[] screens = Screens(output);
+            var screens = Player.Screens(output);
             Assert.Contains("Amount label=\"x 200\"", screens[0]);
             Assert.Contains("ExpValue label=\"100/100\"", screens[0]);
             Assert.Contains("[Vungle] playAd", After(output, "tap CoolBtn"));
@@ -104,7 +87,7 @@ namespace Tests
         {
             string output = Play("wait 5;tap Entry;wait 2;tap SpinBtn;wait 15;show;tap CloseBtn(Clone);wait 5;show",
                 data: Answers(stars: 8, bigWin: true));
-            string[] screens = Screens(output);
+            var screens = Player.Screens(output);
             Assert.Contains("[Android] GiftNativeAdsBridge.showNativeAd {\"adStyle\":\"native\",\"showPlace\":\"Daily Bonus\",\"adPlace\":\"big_win\",\"reward\":200", output);
             Assert.Contains("RewardBar label=\"x 200\"", screens[0]);
             Assert.Contains("[Android] GiftNativeAdsBridge.hideBigWinAd", After(output, "tap CloseBtn(Clone)"));
@@ -123,11 +106,11 @@ namespace Tests
         public void WalletClaimsTheFirstCardWithEnoughCoinsAndNotTheNextWithTooFew()
         {
             string output = Play("wait 5;tap TitleBar;wait 2;show;tap ClaimBtn;wait 3;show;tap ClaimBtn;wait 3;show;tap BackBtn;wait 1");
-            string[] screens = Screens(output);
+            var screens = Player.Screens(output);
             Assert.Matches("ActivedCard\\(Clone\\)\\s+Worth label=\"0.1\"", screens[0]);
             Assert.Contains("Value label=\"100/100\"", screens[0]);
             Assert.Contains("ClaimBtn sprite=btnClaim@3x", screens[0]);
-            Assert.Equal(1, Count(output, "[Android] Gift3Bridge.claimCard"));
+            Assert.Equal(1, Player.Count(output, "[Android] Gift3Bridge.claimCard"));
             Assert.Contains("claimCard {\"currency\":\"USD\",\"worth\":\"0.1\"", output);
             foreach (string screen in screens.Skip(1))
             {
@@ -144,7 +127,7 @@ namespace Tests
         public void WalletGetsTheCodeOfAReadyCardAndCopiesIt()
         {
             string output = Play("wait 5;tap TitleBar;wait 2;tap MyWallet;wait 1;show;tap GetCodeBtn;wait 2;show;tap CopyBtn#1;wait 1");
-            string[] screens = Screens(output);
+            var screens = Player.Screens(output);
             Assert.Matches("ReadyCardItem\\(Clone\\)\\s+Worth label=\"1\"", screens[0]);
             Assert.Contains("GetCodeBtn", screens[0]);
             Assert.Contains("Code label=\"GP7Q-4KXW-2LM9-TD3H\"", screens[0]);
@@ -163,7 +146,7 @@ namespace Tests
             Assert.DoesNotContain("refreshWalletStatus", After(longCooling, "tap MyWallet"));
 
             string shortCooling = Play("wait 5;tap TitleBar;wait 2;tap MyWallet;wait 1;show;wait 20", data: Answers(coolingMs: 3000));
-            Assert.Matches(cooling + "00:00:0\\d\"", Screens(shortCooling)[0]);
+            Assert.Matches(cooling + "00:00:0\\d\"", Player.Screens(shortCooling)[0]);
             Assert.Contains("[Android] Gift3Bridge.refreshWalletStatus", After(shortCooling, "tap MyWallet"));
         }
 
@@ -180,7 +163,7 @@ namespace Tests
         {
             string output = Play("wait 5;tap HomeBox(Clone)#1;wait 1;show;tap UnlockBtn;wait 1;show;tap HomeBox(Clone)#1;wait 25;show;"
                 + "tap HomeBox(Clone)#1;wait 8;tap CloseBtn(Clone);wait 5;show");
-            string[] screens = Screens(output);
+            var screens = Player.Screens(output);
             Assert.Contains("RewardLabel label=\"300-1600\"", screens[0]);
             Assert.Contains("[Vungle] playAd", After(output, "tap UnlockBtn"));
             Assert.Contains("[Android] Gift3Bridge.unlockBonusChest {\"placement_id\":\"gold_chest\"", output);
@@ -213,7 +196,7 @@ namespace Tests
         {
             string prefs = Player.NewPrefs();
             string first = Play("wait 5;tap SettingBtn;wait 1;show;tap BgmToggle;wait 1;tap Feedback;wait 1;tap CloseBtn;wait 1;show", prefs);
-            string[] screens = Screens(first);
+            var screens = Player.Screens(first);
             Assert.Contains("BgmToggle", screens[0]);
             Assert.Equal(0, (int)JsonMapper.ToObject(File.ReadAllText(prefs))["open_bgm"]);
             Assert.Contains("[Android] AppUnityBridge.feedback", first);

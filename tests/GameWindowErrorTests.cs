@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text.RegularExpressions;
 using LitJson;
 using Xunit;
 
@@ -16,24 +15,19 @@ namespace Tests
         /// <summary>A copy of the Android side's answers without one file, with a game put in play or the day's stars set.</summary>
         static string Answers(string missing, string inPlay = null, int dayStars = 0)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "android-data-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            foreach (string file in Directory.GetFiles(Path.Combine(ViewRulesTests.Repo(), "stubs", "Android", "Data")))
-                if (Path.GetFileName(file) != missing + ".json") File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
-            string center = Path.Combine(dir, "refreshGameCenter.json");
-            JsonData data = JsonMapper.ToObject(File.ReadAllText(center));
-            foreach (JsonData day in data["game_calendar"])
+            string dir = Player.CopyAnswers(missing);
+            Player.EditAnswer(dir, "refreshGameCenter", data =>
             {
-                if ((string)day["status"] != "playing") continue;
-                day["collected_star"] = dayStars;
-                if (inPlay != null)
-                    foreach (JsonData game in day["game_map"]) game["is_playing"] = (string)game["game_id"] == inPlay;
-            }
-            File.WriteAllText(center, data.ToJson());
+                foreach (JsonData day in data["game_calendar"])
+                {
+                    if ((string)day["status"] != "playing") continue;
+                    day["collected_star"] = dayStars;
+                    if (inPlay != null)
+                        foreach (JsonData game in day["game_map"]) game["is_playing"] = (string)game["game_id"] == inPlay;
+                }
+            });
             return dir;
         }
-
-        static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
         [Theory]
         [InlineData("LuckySpinStar", "SpinEntry1", 3)]
@@ -45,7 +39,7 @@ namespace Tests
             string output = Player.Run($"wait 5;tap Entry;wait 2;tap {entry};wait 2;tap StartBtn;wait {seconds};tap StartBtn;wait {seconds};show",
                 server.Url, "Non-organic", androidData: data);
             Directory.Delete(data, true);
-            Assert.Equal(2, Count(output, "[Android] Gift3Bridge.playGame {\"game_id\":\"" + game + "\""));
+            Assert.Equal(2, Player.Count(output, "[Android] Gift3Bridge.playGame {\"game_id\":\"" + game + "\""));
             string screen = Player.LastShow(output);
             Assert.Contains("StartBtn", screen);
             Assert.DoesNotContain("Star0", screen);
@@ -62,7 +56,7 @@ namespace Tests
             string before = output.Substring(0, output.IndexOf("> tap SpinBtn", StringComparison.Ordinal));
             Assert.Contains("UICashSpinWindow", before);
             Assert.DoesNotContain("CloseBtn", before);
-            Assert.Equal(2, Count(output, "[Android] Gift3Bridge.getBigReward"));
+            Assert.Equal(2, Player.Count(output, "[Android] Gift3Bridge.getBigReward"));
             Assert.Contains("CloseBtn", Player.LastShow(output));
         }
     }

@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace Tests
@@ -9,13 +8,6 @@ namespace Tests
         readonly GiftServer server;
 
         public GoPlaneTests(GiftServer server) { this.server = server; }
-
-        static string PrefsWithCoins(int coins)
-        {
-            string prefs = Player.NewPrefs();
-            File.WriteAllText(prefs, "{\"local_coins\": " + coins + "}");
-            return prefs;
-        }
 
         [Fact]
         public void CrashIntoAMissileEndsTheGameAndTheScoreTurnsIntoCoins()
@@ -47,7 +39,7 @@ namespace Tests
         public void SkinsAreBoughtWithCoinsAndAVideoAddsCoins()
         {
             string output = Player.Run("wait 5;tap StoreButton;wait 1;tap PlaneSkinItem(Clone)#2;wait 1;show;tap PlaneSkinItem(Clone)#3;wait 1;show;tap WatchVideoButton;wait 1;show",
-                server.Url, "Organic", PrefsWithCoins(5000));
+                server.Url, "Organic", Player.NewPrefs("\"local_coins\": 5000"));
             string bought = output.Substring(output.IndexOf("> show"), output.LastIndexOf("> show") - output.IndexOf("> show"));
             Assert.Contains("Plane2(Clone)", bought);
             Assert.Contains("CoinsText text=\"2000\"", bought);
@@ -61,7 +53,7 @@ namespace Tests
         public void PurchaseAnswersUnpaidAndTheOfferWallShows()
         {
             string output = Player.Run("wait 5;tap StoreButton;wait 1;tap ShopButton;wait 1;tap PurchaseItem(Clone)#1;wait 1;tap FreeCoinsButton;wait 1;show",
-                server.Url, "Organic", PrefsWithCoins(100));
+                server.Url, "Organic", Player.NewPrefs("\"local_coins\": 100"));
             Assert.Contains("PaymentDeclined", output);
             Assert.Contains("CoinsText text=\"100\"", Player.LastShow(output));
             Assert.Contains("[Fyber] offer wall shown", output);

@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
+using LitJson;
 using Xunit;
 
 namespace Tests
@@ -33,7 +36,7 @@ namespace Tests
             try { process.Kill(); } catch (InvalidOperationException) { }
         }
 
-        static string RepoRoot([System.Runtime.CompilerServices.CallerFilePath] string here = "")
+        internal static string RepoRoot([System.Runtime.CompilerServices.CallerFilePath] string here = "")
         {
             return Path.GetDirectoryName(Path.GetDirectoryName(here));
         }
@@ -89,9 +92,37 @@ namespace Tests
             return port;
         }
 
-        public static string NewPrefs()
+        /// <summary>A new PlayerPrefs file, holding the given JSON entries if any.</summary>
+        public static string NewPrefs(string entries = null)
         {
-            return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+            string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+            if (entries != null) File.WriteAllText(prefs, "{" + entries + "}");
+            return prefs;
+        }
+
+        /// <summary>What each `show` printed, in order.</summary>
+        public static List<string> Screens(string output) => output.Split("> show\n").Skip(1)
+            .Select(s => s.IndexOf("\n> ", StringComparison.Ordinal) is int end && end >= 0 ? s.Substring(0, end) : s).ToList();
+
+        public static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
+
+        /// <summary>A copy of the Android side's answers (stubs/Android/Data) in a temp folder, without the file of `leaveOut`.</summary>
+        public static string CopyAnswers(string leaveOut = null)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "android-data-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string file in Directory.GetFiles(Path.Combine(GiftServer.RepoRoot(), "stubs", "Android", "Data")))
+                if (Path.GetFileName(file) != leaveOut + ".json") File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            return dir;
+        }
+
+        /// <summary>Changes one answer file of such a copy.</summary>
+        public static void EditAnswer(string dir, string method, Action<JsonData> change)
+        {
+            string file = Path.Combine(dir, method + ".json");
+            JsonData data = JsonMapper.ToObject(File.ReadAllText(file));
+            change(data);
+            File.WriteAllText(file, data.ToJson());
         }
 
         /// <summary>What the last `show` printed.</summary>

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -9,8 +8,6 @@ namespace Tests
         readonly GiftServer server;
 
         public LaunchTests(GiftServer server) { this.server = server; }
-
-        static int Count(string text, string pattern) => Regex.Matches(text, Regex.Escape(pattern)).Count;
 
         [Fact]
         public void MoneyUserReachesTheHomeCalendarAndGoodUserTheGame()
@@ -43,7 +40,7 @@ namespace Tests
         public void FailedLoginTellsNativeAndTriesAgainOnRequest()
         {
             string output = Player.Run("wait 3;native GiftAccountBridge _OnTryLoginAgain;wait 3");
-            Assert.Equal(2, Count(output, "[Android] GiftAccountBridge.LoginFail"));
+            Assert.Equal(2, Player.Count(output, "[Android] GiftAccountBridge.LoginFail"));
             Assert.DoesNotContain("LoginSucceed", output);
         }
 
@@ -53,8 +50,8 @@ namespace Tests
             string prefs = Player.NewPrefs();
             string first = Player.Run("wait 5", server.Url, "Organic", prefs);
             string second = Player.Run("wait 5", server.Url, "Organic", prefs);
-            Assert.Equal(1, Count(first, "onEvent finish_launch"));
-            Assert.Equal(0, Count(second, "onEvent finish_launch"));
+            Assert.Equal(1, Player.Count(first, "onEvent finish_launch"));
+            Assert.Equal(0, Player.Count(second, "onEvent finish_launch"));
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using UIFrameWork;
 using UIFrameWork.Model;
 using UnityEngine;
@@ -17,8 +16,6 @@ namespace Tests
     [Collection("Engine")]
     public class ViewRulesTests
     {
-        internal static string Repo([CallerFilePath] string file = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), ".."));
-
         [Fact]
         public void TextSpacingMovesEachLaterCharacterOfALineAndStartsAgainAfterANewline()
         {
@@ -46,7 +43,7 @@ namespace Tests
         public void NormalChestShowsItsRewardRangeRoundedUpToTheNextHundred()
         {
             EngineHost.PlayerPrefsPath = Player.NewPrefs();
-            Application.dataPath = Path.Combine(Repo(), "src");
+            Application.dataPath = Path.Combine(GiftServer.RepoRoot(), "src");
             UICenterMasterManager.Instance.ShowWindow(WindowID.WindowID_NormalBoxUnlock,
                 new ShowWindowData { contextData = new DataBonusChestUnlock { reward = 300 } });
             var window = EngineHost.AllObjects().Select(go => go.GetComponent<UINormalBoxUnlockWindow>()).Last(w => w != null);

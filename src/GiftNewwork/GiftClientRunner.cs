@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using UnityEngine;
+using BaseCore.Singleton;
 
 namespace GiftNewwork
 {
@@ -9,21 +9,13 @@ namespace GiftNewwork
     /// Kept across scene loads; checks the requests of GiftClient every frame and hands each result
     /// to its callback on the main loop, in the order the requests were made.
     /// </summary>
-    public class GiftClientRunner : MonoBehaviour
+    public class GiftClientRunner : MonoSingleton<GiftClientRunner>
     {
-        private static GiftClientRunner runner;
-
         private readonly Queue<KeyValuePair<Task, Action>> pending = new Queue<KeyValuePair<Task, Action>>();
 
         public static void WaitFor<T>(Task<T> task, Action<T> onDone)
         {
-            if (runner == null)
-            {
-                GameObject runnerObject = new GameObject("GiftClient");
-                DontDestroyOnLoad(runnerObject);
-                runner = runnerObject.AddComponent<GiftClientRunner>();
-            }
-            runner.pending.Enqueue(new KeyValuePair<Task, Action>(task, () => onDone(task.Result)));
+            Instance.pending.Enqueue(new KeyValuePair<Task, Action>(task, () => onDone(task.Result)));
         }
 
         void Update()
