@@ -65,6 +65,13 @@ namespace Tests
             Assert.Contains("From label=\"Daily Bonus\"", screens[1]);
             Assert.Contains("Amount label=\"x 200\"", screens[1]);
             Assert.Contains("StarsLabel label=\"0/8\"", screens[1]);
+            Assert.Equal(1, Player.Count(enough, "[Android] Gift3Bridge.refreshWalletStatus"));
+
+            // A card prize makes the home ask for the wallet again.
+            string cardData = Answers(stars: 8);
+            Player.EditAnswer(cardData, "getBigReward", data => data["big_reward"] = "$5");
+            string card = Play("wait 5;tap Entry;wait 2;tap SpinBtn;wait 15", data: cardData);
+            Assert.Equal(2, Player.Count(card, "[Android] Gift3Bridge.refreshWalletStatus"));
         }
 
         [Fact]

@@ -12,15 +12,19 @@ namespace Tests
         [Fact]
         public void CrashIntoAMissileEndsTheGameAndTheScoreTurnsIntoCoins()
         {
-            string output = Player.Run("wait 5;tap PlayButton;wait 60;show;tap CoolButton;wait 1;show", server.Url, "Organic");
+            string output = Player.Run("wait 5;tap PlayButton;wait 20;show;tap CoolButton;wait 1;show;wait 0.5;tap PlayButton;"
+                + "drag 0 0 100 100;drag 0 0 100 100;drag 0 0 100 100;wait 20", server.Url, "Organic");
             string scoreView = output.Substring(output.IndexOf("> show"));
             string score = System.Text.RegularExpressions.Regex.Match(scoreView, "TopScore text=\"(\\d+)\"").Groups[1].Value;
             Assert.NotEqual("", score);
             Assert.Contains("BottomScore text=\"X " + score + "\"", scoreView);
-            Assert.Contains("[Android] AppUnityBridge.deviceShake", output);
             string home = Player.LastShow(output);
             Assert.Contains("CoinsText text=\"" + score + "\"", home);
             Assert.Contains("PlayButton", home);
+            // The next game starts from the origin; steered up-right, the plane flies between the diagonal
+            // rows of airships, so only a missile that has flown to it can end the game. In the crash's
+            // frame that missile reports what it touched.
+            Assert.Contains("[Android] AppUnityBridge.deviceShake\nPlane\n", output.Substring(output.LastIndexOf("> tap PlayButton")));
         }
 
         [Fact]

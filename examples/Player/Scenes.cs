@@ -97,7 +97,7 @@ namespace Player
             var prefabs = Make("Prefabs", null, false).transform;
             var airship = Make("Airship", prefabs);
             Sprite("Body", airship.transform, "airship");
-            airship.AddComponent<CircleCollider2D>().radius = 1f;
+            airship.AddComponent<CircleCollider2D>().radius = 0.3f;
             var missile = Make("Missile", prefabs);
             missile.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/missile");
             missile.AddComponent<MissileComponent>();
@@ -156,7 +156,7 @@ namespace Player
 
             var fever = Make("Fever", canvas.transform);
             Label("CombosCountText", fever.transform);
-            Label("Score", fever.transform).gameObject.AddComponent<ScoreComponent>();
+            Label("Score", canvas.transform).gameObject.AddComponent<ScoreComponent>();
             fever.AddComponent<CombosComponent>();
             ui.FeverView = fever;
 

@@ -228,10 +228,10 @@ namespace View.Window
                     }
 
                     int bigRewardNumber;
-                    // The flag only records whether big_reward parses as an integer; it is passed
-                    // on to the caller that opened the map.
+                    // The flag is true for a card prize (big_reward is not a whole number of coins); the
+                    // caller that opened the map then asks for the wallet again.
                     bool shouldSetToken2AdjustCustomEvent =
-                        Int32.TryParse(BigReward.big_reward, out bigRewardNumber);
+                        !Int32.TryParse(BigReward.big_reward, out bigRewardNumber);
                     UICenterMasterManager.Instance.CloseWindow(ID);
                     if (_doWhenCashSpinClosed != null) {
                         _doWhenCashSpinClosed(true, shouldSetToken2AdjustCustomEvent);
