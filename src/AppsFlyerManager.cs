@@ -94,7 +94,7 @@ public class AppsFlyerManager : Singleton<AppsFlyerManager> {
     }
 
     /// <summary>
-    /// Starts from the defaults and overrides only the keys that are present.
+    /// Starts from the defaults and overrides only the keys that are present and not null.
     /// {"af_status":"Non-organic"} keeps the channel, media source and campaign empty.
     /// </summary>
     AppsFlyerConversionInfo buildConversionInfo(string conversionData) {
@@ -102,19 +102,19 @@ public class AppsFlyerManager : Singleton<AppsFlyerManager> {
         if (conversionData != null) {
             IDictionary info_map = JsonMapper.ToObject<JsonData>(conversionData);
             if (info_map != null) {                
-                if (info_map.Contains("af_status")) {
+                if (info_map.Contains("af_status") && info_map["af_status"] != null) {
                     info.UserCategory = info_map["af_status"].ToString();
                 }
 
-                if (info_map.Contains("af_channel")) {
+                if (info_map.Contains("af_channel") && info_map["af_channel"] != null) {
                     info.AFChannel = info_map["af_channel"].ToString();
                 }
 
-                if (info_map.Contains("media_source")) {
+                if (info_map.Contains("media_source") && info_map["media_source"] != null) {
                     info.MediaSource = info_map["media_source"].ToString();
                 }
 
-                if (info_map.Contains("campaign_id")) {
+                if (info_map.Contains("campaign_id") && info_map["campaign_id"] != null) {
                     info.CampaignID = info_map["campaign_id"].ToString();
                 }
             }

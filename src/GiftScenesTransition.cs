@@ -79,13 +79,13 @@ public class GiftScenesTransition : MonoBehaviour
         }
 
         // Only moves between the two home scenes: Money to Good when special_home is on, Good to
-        // Money whatever its value.
+        // Money when it is off.
         if (special_home && currentScene == MoneyUserScene)
         {
             Singleton<Gift3LaunchEventHelper>.Instance.LogAfterRelogin("GoodUserScene");
             StartCoroutine(LoadSceneAsynly(GoodUserScene));
         }
-        else if (currentScene == GoodUserScene)
+        else if (!special_home && currentScene == GoodUserScene)
         {
             Singleton<Gift3LaunchEventHelper>.Instance.LogAfterRelogin("MoneyUserScene");
             StartCoroutine(LoadSceneAsynly(MoneyUserScene));

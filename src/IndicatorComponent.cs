@@ -15,6 +15,12 @@ public class IndicatorComponent : MonoBehaviour
         target = GameObject.Find("Plane").transform;
     }
 
+    // The arrow hangs under the camera, so it goes with the object it points at.
+    void OnDestroy()
+    {
+        Destroy(sprite);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -160,7 +160,10 @@ namespace Tests
         [Fact]
         public void ReusedUnlockWindowUnlocksOnlyTheChestItWasOpenedFor()
         {
-            string output = Play("wait 5;tap HomeBox(Clone)#1;wait 1;tap CloseBtn;wait 1;tap HomeBox(Clone)#2;wait 1;tap UnlockBtn;wait 2");
+            // Chest answers without a game config still fill the row.
+            string data = Player.CopyAnswers();
+            Player.EditAnswer(data, "refreshBonusChest", chest => chest["game_config"] = null);
+            string output = Play("wait 5;tap HomeBox(Clone)#1;wait 1;tap CloseBtn;wait 1;tap HomeBox(Clone)#2;wait 1;tap UnlockBtn;wait 2", data: data);
             Assert.Contains("[Android] Gift3Bridge.unlockBonusChest {\"placement_id\":\"silver_chest\"", output);
             Assert.DoesNotContain("unlockBonusChest {\"placement_id\":\"gold_chest\"", output);
         }
@@ -169,7 +172,7 @@ namespace Tests
         public void BonusChestUnlocksWithAVideoCoolsDownAndOpensForItsReward()
         {
             string output = Play("wait 5;tap HomeBox(Clone)#1;wait 1;show;tap UnlockBtn;wait 1;show;tap HomeBox(Clone)#1;wait 25;show;"
-                + "tap HomeBox(Clone)#1;wait 8;tap CloseBtn(Clone);wait 5;show");
+                + "tap HomeBox(Clone)#1;wait 8;tap CloseBtn(Clone);wait 5;show;tap HomeBox(Clone)#1;wait 1;tap UnlockBtn;wait 25;show");
             var screens = Player.Screens(output);
             Assert.Contains("RewardLabel label=\"300-1600\"", screens[0]);
             Assert.Contains("[Vungle] playAd", After(output, "tap UnlockBtn"));
@@ -182,6 +185,8 @@ namespace Tests
             Assert.Contains("showNativeAd {\"adStyle\":\"native\",\"showPlace\":\"HomeBox\",\"adPlace\":\"big_win\",\"reward\":300", output);
             Assert.Matches("HomeBox\\(Clone\\)\\s+ClickUnlock\\s+Box sprite=goldenChest@3x", screens[3]);
             Assert.Contains("ExpValue label=\"400/100\"", screens[3]);
+            // A second cooldown opens the chest again.
+            Assert.Matches("HomeBox\\(Clone\\)\\s+Open\\s+Box sprite=goldenChestOpen@3x", screens[4]);
         }
 
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>A failed server answer in each game window: nothing is won and the player can try again.</summary>
+    /// <summary>A failed server answer in each game window and in a chest unlock: nothing is won and the player can try again.</summary>
     public class GameWindowErrorTests : IClassFixture<GiftServer>
     {
         readonly GiftServer server;
@@ -58,6 +58,18 @@ namespace Tests
             Assert.DoesNotContain("CloseBtn", before);
             Assert.Equal(2, Player.Count(output, "[Android] Gift3Bridge.getBigReward"));
             Assert.Contains("CloseBtn", Player.LastShow(output));
+        }
+
+        [Fact]
+        public void FailedChestUnlockClosesTheWindowAndKeepsTheChestLocked()
+        {
+            string data = Player.CopyAnswers("unlockBonusChest");
+            string output = Player.Run("wait 5;tap HomeBox(Clone)#1;wait 1;tap UnlockBtn;wait 2;show", server.Url, "Non-organic", androidData: data);
+            Directory.Delete(data, true);
+            Assert.Contains("[Android] Gift3Bridge.unlockBonusChest", output);
+            string screen = Player.LastShow(output);
+            Assert.DoesNotContain("UINormalBoxUnlockWindow", screen);
+            Assert.Matches("HomeBox\\(Clone\\)\\s+ClickUnlock\\s+Box sprite=goldenChest@3x", screen);
         }
     }
 }

@@ -28,6 +28,17 @@ namespace Tests
         }
 
         [Fact]
+        public void CoinsOfAMoneyUserTurnedGoodAreAddedOnce()
+        {
+            string prefs = Player.NewPrefs("\"remote_coins\": 0");
+            const string commands = "wait 5;native AppsFlyerTrackerCallbacks onConversionDataSuccess {\"af_status\":\"Organic\"};wait 5;show";
+            string first = Player.Run(commands, server.Url, "Non-organic", prefs);
+            string second = Player.Run(commands, server.Url, "Non-organic", prefs);
+            Assert.Contains("CoinsText text=\"100\"", Player.LastShow(first));
+            Assert.Contains("CoinsText text=\"100\"", Player.LastShow(second));
+        }
+
+        [Fact]
         public void ThreeEnergiesMakeTheShieldSkill()
         {
             string output = Player.Run("wait 5;tap PlayButton;wait 0.2;native Plane getAEnergy;native Plane getAEnergy;show;native Plane getAEnergy;wait 0.2;show",

@@ -30,10 +30,17 @@ namespace Tests
         [Fact]
         public void ConversionWithAnotherStatusLogsInAgainAndSwitchesHome()
         {
-            string output = Player.Run("wait 5;native AppsFlyerTrackerCallbacks onConversionDataSuccess {\"af_status\":\"Non-organic\"};wait 5;show",
+            // A key with a null value keeps its default.
+            string output = Player.Run("wait 5;native AppsFlyerTrackerCallbacks onConversionDataSuccess {\"af_status\":\"Non-organic\",\"media_source\":null};wait 5;show",
                 server.Url, "Organic");
             Assert.Contains("[Android] GiftAccountBridge.ReloginSucceed", output);
             Assert.Contains("UIHomeWindow", Player.LastShow(output));
+
+            // Statuses that change back and forth before the answers come end on the home of the last.
+            const string conversion = "native AppsFlyerTrackerCallbacks onConversionDataSuccess {{\"af_status\":\"{0}\"}};";
+            output = Player.Run("wait 5;" + string.Format(conversion, "Organic") + string.Format(conversion, "Non-organic")
+                + string.Format(conversion, "Organic") + "wait 8;show", server.Url, "Non-organic");
+            Assert.Contains("PlayButton", Player.LastShow(output));
         }
 
         [Fact]

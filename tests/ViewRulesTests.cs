@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>View rules in-process: letter spacing on a vertex list and the chest reward range.</summary>
+    /// <summary>View rules in-process: letter spacing on a vertex list, the chest reward range and the energy arrow.</summary>
     [Collection("Engine")]
     public class ViewRulesTests
     {
@@ -48,6 +48,30 @@ namespace Tests
                 new ShowWindowData { contextData = new DataBonusChestUnlock { reward = 300 } });
             var window = EngineHost.AllObjects().Select(go => go.GetComponent<UINormalBoxUnlockWindow>()).Last(w => w != null);
             Assert.Equal("300-1600", window.RewardLabel.text);
+        }
+
+        [Fact]
+        public void EnergyArrowUnderTheCameraGoesWithItsEnergy()
+        {
+            var camera = new GameObject("Main Camera");
+            camera.AddComponent<Camera>();
+            var plane = new GameObject("Plane");
+            var prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            var arrow = new GameObject("EnergyIndicator");
+            arrow.transform.parent = prefabs.transform;
+            arrow.AddComponent<SpriteRenderer>();
+            new GameObject("Energy").transform.parent = arrow.transform;
+            var energy = new GameObject("Energy");
+            energy.transform.position = new Vector3(20, 20, 0);
+            energy.AddComponent<IndicatorComponent>().spritePrefab = arrow;
+            EngineHost.Step(0.1f);
+            Assert.Equal(1, camera.transform.childCount);
+
+            Object.Destroy(energy);
+            EngineHost.Step(0.1f);
+            Assert.Equal(0, camera.transform.childCount);
+            foreach (var root in new[] { camera, plane, prefabs }) Object.DestroyImmediate(root);
         }
     }
 }

@@ -30,9 +30,11 @@ namespace GiftCore
 
 			BaseRequest req = JsonMapper.ToObject<BaseRequest>(reqAndResp.req);
 
-			// Replies whose id was never registered are dropped.
+			// Replies whose id was never registered are dropped; a callback runs once and is then removed.
 			if (callbacks.ContainsKey(req.unique_id)) {
-				callbacks [req.unique_id](reqAndResp.resp);
+				Callback callback = callbacks [req.unique_id];
+				callbacks.Remove(req.unique_id);
+				callback(reqAndResp.resp);
 			}
 		}
 

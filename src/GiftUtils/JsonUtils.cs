@@ -44,8 +44,11 @@ namespace GiftUtils
             }
 
             // 读取 json 文件.
-            StreamReader sr = new StreamReader(filePath);
-            string jsonStr = sr.ReadToEnd();
+            string jsonStr;
+            using (StreamReader sr = new StreamReader(filePath))
+            {
+                jsonStr = sr.ReadToEnd();
+            }
             if (jsonStr.Length > 0)
             {
                 T jsonObj = JsonMapper.ToObject<T>(jsonStr);

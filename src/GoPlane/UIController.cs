@@ -71,12 +71,15 @@ namespace GoPlane {
             GameManager.getInstance().RemoteConfig = JsonMapper.ToObject<RemoteConfig>(MonoSingleton<GiftAccountBridge>.Instance.RemoteConfig());
 
             // When "remote_coins" exists and GameManager now has more coins than it records, only
-            // the difference is added to the local balance.
+            // the difference is added to the local balance, and the new count becomes the baseline.
             if (PlayerPrefs.HasKey("remote_coins")) {
                 int remote_coins = PlayerPrefs.GetInt("remote_coins");
                 int coins = GameManager.getInstance().Coins;
-                if (coins > remote_coins)
+                if (coins > remote_coins) {
                     MoneyManager.Instance.coins += (coins - remote_coins);
+                    PlayerPrefs.SetInt("remote_coins", coins);
+                    PlayerPrefs.Save();
+                }
             }else {
                 // On first run the current GameManager balance becomes the baseline and nothing is
                 // added.

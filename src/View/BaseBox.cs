@@ -41,6 +41,8 @@ namespace View
             // time is a length of time in the same unit as TimeUtils.GetTimeStamp, and the end
             // time is worked out from now; the label divides by 1000, so the unit is milliseconds.
             endTimeStamp = time + TimeUtils.GetTimeStamp();
+            // A new cooldown finishes again, even after an earlier one has.
+            CountFinish = false;
             ChangeDescText();
         }
 
@@ -105,8 +107,8 @@ namespace View
             }
             else
             {
-                // CountFinish is never reset, so the finish callback fires at most once for each
-                // component.
+                // CountFinish is reset by SetEndTimeStamp, so the finish callback fires once for
+                // each countdown.
                 if (!CountFinish)
                 {
                     CountFinish = true;

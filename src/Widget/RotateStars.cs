@@ -40,6 +40,8 @@ namespace Widget
             // The target is converted into this object's local space, since stars move with
             // DOLocalPath.
             endPosition = endPosition - transform.localPosition;
+            fliedStarCount = 0;
+            readyFlyStarCount = 0;
             for (int i = 0; i < Stars.Count; i++)
             {
                 Star star = Stars[i];
@@ -48,8 +50,7 @@ namespace Widget
                     continue;
                 }
 
-                // Counters are never reset, so calling fly again counts together with earlier
-                // flights.
+                // Counters start again at each call, so they count this flight's stars only.
                 readyFlyStarCount += 1;
                 // Star i starts 0.2 * i seconds later, so hidden stars still create gaps in the
                 // timing.

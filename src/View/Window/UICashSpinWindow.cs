@@ -155,7 +155,10 @@ namespace View.Window
             TweenRotation lastTween = this.spinContainer.GetComponent<TweenRotation>();
 
             TweenRotation tweenRotation = this.spinContainer.AddComponent<TweenRotation>();
-            // Starts from the current angle so the new tween takes over without a jump.
+            // The running tween stops, and the new one starts from the current angle so it takes
+            // over without a jump.
+            this.curRotationTween.enabled = false;
+            this.curRotationTween = tweenRotation;
             tweenRotation.from = new Vector3(0, 0, this.spinContainer.transform.localEulerAngles.z);
             tweenRotation.to = new Vector3(0, 0, rotate);
             tweenRotation.duration = duration;

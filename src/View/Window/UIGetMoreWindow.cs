@@ -53,6 +53,7 @@ namespace View.Window
             base.ShowWindow(contextData);
             DataGetMoreInfo dataGetMoreInfo = contextData as DataGetMoreInfo;
             // Without context data, closing runs no extra action.
+            this._action = null;
             if (dataGetMoreInfo != null)
             {
                 this._action = dataGetMoreInfo.action;

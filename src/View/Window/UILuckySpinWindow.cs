@@ -132,6 +132,9 @@ namespace View.Window
             // animation curve for the new tween.
             var curTween = spinContainer.GetComponent<TweenRotation>();
             var currentTween = spinContainer.AddComponent<TweenRotation>();
+            // The running tween stops, so only the new one turns the wheel.
+            curRotationTween.enabled = false;
+            curRotationTween = currentTween;
             // Starting from the current z angle lets the new spin continue smoothly from where the
             // wheel already is.
             currentTween.from = new Vector3(0, 0, curTween.transform.localEulerAngles.z);
@@ -145,6 +148,9 @@ namespace View.Window
             if (response.meta.code != 0) {
                 starsBar.Subtract();
                 isPlaying = false;
+                if (_StartBtnPunchAnim != null) {
+                    _StartBtnPunchAnim.Restart();
+                }
                 return;
             }
 

@@ -70,7 +70,7 @@ namespace View.Window
                 DOTween.Sequence().Append(CommonBars.TitleBar.transform.DOLocalMoveY(TitleBarOrginalPostion.y + 220, 1f))
                     .Insert(0, CommonBars.BackButton.transform.DOLocalMoveY(BackButtonOrginalPostion.y - 220, 1f))
                     .Insert(0, StartButton.transform.DOLocalMoveY(StartButton.transform.localPosition.y - 600, 1f))
-                    .Insert(0, StarBar.transform.DOLocalMoveY(StartButton.transform.localPosition.y - 600, 1f))
+                    .Insert(0, StarBar.transform.DOLocalMoveY(StarBar.transform.localPosition.y - 600, 1f))
                     .AppendCallback(delegate {
                         IdelCatHolder.SetActive(false);
                         //准备获取数据

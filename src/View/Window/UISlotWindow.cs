@@ -103,10 +103,11 @@ namespace View.Window {
 
         private void onGameReward(GiftCore.PlatformResponse platformResponse) {
             // On failure the star added in startGame is taken back and play is unlocked. The reels
-            // started in startGame are not stopped here.
+            // started in startGame stop on three different symbols, as with no reward.
             if (platformResponse.meta.code != 0) {
                 starsBar.Subtract();
                 isPlaying = false;
+                stopSlot(new[] {1, 2, 3}, () => _StartBtnPunchAnim?.Restart());
             } else {
                 var gameReward = LitJson.JsonMapper.ToObject<Module.Game.GameReward>(platformResponse.data);
                 curGameReward = gameReward;

@@ -102,11 +102,12 @@ namespace View.Window {
             if (walletData == null || walletData.wallet == null)
                 return;
             var walletInfo = walletData.wallet;
-            // The label is only updated when the count is above zero, so after a drop to zero it
-            // still shows the old count.
+            // The count is shown only when it is above zero.
             if (walletInfo.redeemed_card_count > 0) {
                 var title = string.Format("My Wallet({0})", walletInfo.redeemed_card_count);
                 redeemedCardLabel.text = title;
+            } else {
+                redeemedCardLabel.text = "My Wallet";
             }
 
             // The first currency entry is used for every card, and an empty list throws here.

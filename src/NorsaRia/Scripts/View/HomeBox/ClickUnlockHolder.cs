@@ -26,6 +26,8 @@ namespace NorsaRia.Scripts.View.HomeBox
         public UISprite Bg3;
         public GameObject TopRec;
 
+        private Sequence _topRecSequence;
+
         private void OnDisable()
         {
             // Pauses the tweens on the top bar when this is hidden.
@@ -34,14 +36,15 @@ namespace NorsaRia.Scripts.View.HomeBox
 
         private void OnEnable()
         {
-            // Every enable starts a new looping sequence.
+            // Every enable starts a new looping sequence in place of the last one.
             doAnim();
         }
 
         private void doAnim()
         {
             // Moves between y 155 and 165, one second each way, looping forever.
-            DOTween.Sequence().Append(TopRec.transform.DOLocalMoveY(155, 1))
+            _topRecSequence.Kill();
+            _topRecSequence = DOTween.Sequence().Append(TopRec.transform.DOLocalMoveY(155, 1))
                 .Append(TopRec.transform.DOLocalMoveY(165, 1))
                 .SetLoops(-1);
         }

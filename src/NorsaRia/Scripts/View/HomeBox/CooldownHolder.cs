@@ -33,6 +33,8 @@ namespace NorsaRia.Scripts.View.HomeBox
         public void SetCooldownTime(long time)
         {
             endTimeStamp = TimeUtils.GetTimeStamp() + time;
+            // A new cooldown finishes again, even after an earlier one has.
+            CountFinish = false;
             ChangeDescText();
         }
 

@@ -214,8 +214,12 @@ namespace NorsaRia.Scripts.View.HomeBox
                 placement_id = _curPlacementId
             }, r =>
             {
-                // The response code is not checked before r.data is parsed.
+                // On a non-zero code or empty data the window closes and the chest stays locked.
                 UICenterMasterManager.Instance.PopNavigationWindow(null);
+                if (r.meta.code != 0 || string.IsNullOrEmpty(r.data))
+                {
+                    return;
+                }
                 var bonusChestInfo = JsonMapper.ToObject<BonusChestInfo>(r.data);
                 CurState = BoxState.Cooldown;
                 // CooldownHolder is switched on again even though setting CurState to Cooldown

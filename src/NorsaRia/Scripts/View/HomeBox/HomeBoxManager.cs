@@ -79,8 +79,9 @@ namespace NorsaRia.Scripts.View.HomeBox
                     homebox.CurType = type;
                     var bonusChestInfo = JsonMapper.ToObject<BonusChestInfo>(response.data);
                     homebox.refreshData(bonusChestInfo);
-                    // Unlike HomeBox, this line reads game_config with no null check.
-                    if (bonusChestInfo.game_item.total_play_times > bonusChestInfo.game_config.max_play_times)
+                    // As in HomeBox, the play-limit check is skipped without a game_config.
+                    if (bonusChestInfo.game_config != null &&
+                        bonusChestInfo.game_item.total_play_times > bonusChestInfo.game_config.max_play_times)
                     {
                         homebox.gameObject.SetActive(false);
                     }
